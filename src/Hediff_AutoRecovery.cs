@@ -2,7 +2,7 @@
  * A hediff comp that heals its pawn in bursts. It counts down from tickMultiflier (1800 ticks by
  * default), and at zero it lowers the severity of every bad permanent hediff by healPoint. It then
  * heals every bad or tendable hediff except Scaria by the same amount and restarts the countdown.
- * Only the countdown is saved; healPoint is copied from the props on each reset.
+ * Only the countdown is saved; healPoint is copied from the props on each reset and load.
  */
 using System;
 using UnityEngine;
@@ -96,6 +96,7 @@ namespace Mincho_The_Mint_Choco_Slime
         public override void CompExposeData()
         {
             Scribe_Values.Look<int>(ref this.ticksToHeal, "ticksToHeal", 0, false);
+            this.healPoint = Props.healPoint;
         }
         public override string CompDebugString()
         {
