@@ -434,7 +434,6 @@ public struct TaggedString
 {
     private string text;
     public string Resolve() => text;
-    public override string ToString() => text;
     public static implicit operator string(TaggedString s) => s.text;
     public static implicit operator TaggedString(string s) => new TaggedString { text = s };
 }
