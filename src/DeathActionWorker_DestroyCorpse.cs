@@ -20,9 +20,9 @@ namespace Mincho_The_Mint_Choco_Slime
             if (corpse.InnerPawn.IsColonist)
             {
                 FilthMaker.TryMakeFilth(corpse.Position, corpse.Map, MinchoDefOf.Mincho_Filth_BloodDef, 5);
-                Thing filth11 = ThingMaker.MakeThing(MinchoDefOf.Mincho_Mintchoco);
-                filth11.stackCount = 40;
-                GenPlace.TryPlaceThing(filth11, corpse.Position, corpse.Map, ThingPlaceMode.Direct);
+                Thing mintchoco = ThingMaker.MakeThing(MinchoDefOf.Mincho_Mintchoco);
+                mintchoco.stackCount = 40;
+                GenPlace.TryPlaceThing(mintchoco, corpse.Position, corpse.Map, ThingPlaceMode.Direct);
                 // Gear must be dropped before the corpse is destroyed, or it would be lost with
                 // it. The true flags forbid the dropped items.
                 corpse.InnerPawn.equipment.DropAllEquipment(corpse.Position, true);
@@ -32,9 +32,9 @@ namespace Mincho_The_Mint_Choco_Slime
             else
             {
                 FilthMaker.TryMakeFilth(corpse.Position, corpse.Map, MinchoDefOf.Mincho_Filth_BloodDef, 5);
-                Thing filth11 = ThingMaker.MakeThing(MinchoDefOf.Mincho_Mintchoco);
-                filth11.stackCount = 5;
-                GenPlace.TryPlaceThing(filth11, corpse.Position, corpse.Map, ThingPlaceMode.Direct);
+                Thing mintchoco = ThingMaker.MakeThing(MinchoDefOf.Mincho_Mintchoco);
+                mintchoco.stackCount = 5;
+                GenPlace.TryPlaceThing(mintchoco, corpse.Position, corpse.Map, ThingPlaceMode.Direct);
                 corpse.InnerPawn.equipment.DropAllEquipment(corpse.Position, true);
                 corpse.InnerPawn.apparel.DropAll(corpse.Position, true, true);
                 corpse.Destroy();

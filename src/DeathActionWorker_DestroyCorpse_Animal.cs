@@ -17,9 +17,9 @@ namespace Mincho_The_Mint_Choco_Slime
         public override void PawnDied(Corpse corpse)
         {
             FilthMaker.TryMakeFilth(corpse.Position, corpse.Map, MinchoDefOf.Mincho_Filth_BloodDef, 5);
-            Thing filth11 = ThingMaker.MakeThing(MinchoDefOf.Mincho_Mintchoco);
-            filth11.stackCount = 40;
-            GenPlace.TryPlaceThing(filth11, corpse.Position, corpse.Map, ThingPlaceMode.Direct);
+            Thing mintchoco = ThingMaker.MakeThing(MinchoDefOf.Mincho_Mintchoco);
+            mintchoco.stackCount = 40;
+            GenPlace.TryPlaceThing(mintchoco, corpse.Position, corpse.Map, ThingPlaceMode.Direct);
             // This must run before Destroy, or the carried items would vanish with the corpse.
             corpse.InnerPawn.DropAndForbidEverything();
             corpse.Destroy();
