@@ -15,25 +15,19 @@ namespace Mincho_The_Mint_Choco_Slime
     [StaticConstructorOnStartup]
     public static class Harmony_MinchoAnimal
     {
-        private static readonly Type patchType;
-
         static Harmony_MinchoAnimal()
         {
-            patchType = typeof(Harmony_MinchoAnimal);
-
             var harmony = new Harmony("Mincho_The_Mint_Choco_Slime");
             MethodInfo methodInfo = AccessTools.Method(typeof(PawnGenerator), "GenerateInitialHediffs");
             // Uses the same Harmony ID as the caravan-role patch.
-            harmony.Patch(methodInfo, null, new HarmonyMethod(patchType, "GenerateInitialHediffsPostFix", null));
+            harmony.Patch(methodInfo, null, new HarmonyMethod(typeof(Harmony_MinchoAnimal), "GenerateInitialHediffsPostFix", null));
             
             Log.Message("Mincho_The_Mint_Choco_Slime_patched");
         }
         [HarmonyPostfix]
         public static void GenerateInitialHediffsPostFix(Pawn pawn, PawnGenerationRequest request)
         {
-            var isMinmoong = pawn.def.defName == "Mincho_Minmoong";
-            var isMinchonyang = pawn.def.defName == "Mincho_Minchonyang";
-            if (isMinmoong || isMinchonyang)
+            if (pawn.def.defName == "Mincho_Minmoong" || pawn.def.defName == "Mincho_Minchonyang")
             {
                 Hediff hediff = HediffMaker.MakeHediff(MinchoDefOf.Mincho_Animal_AutoRecovery, pawn, null);
                 hediff.Severity = 0.1f;

@@ -33,8 +33,6 @@ namespace Mincho_The_Mint_Choco_Slime
 
         private float healPoint;
 
-        public static Func<Hediff, bool> func;
-
         public new HediffCompProperties_AutoRecovery Props
         {
             get
@@ -66,8 +64,7 @@ namespace Mincho_The_Mint_Choco_Slime
         {
             // Walks every hediff rather than one chosen at random; each bad permanent one drops by
             // healPoint. For example, a scar at severity 3 falls to 2 with the default of 1.
-            var enumerable = base.Pawn.health.hediffSet.hediffs;
-            foreach (Hediff hd in enumerable)
+            foreach (Hediff hd in base.Pawn.health.hediffSet.hediffs)
             {
                 if (hd.def.isBad && hd.IsPermanent())
                 {
@@ -77,8 +74,7 @@ namespace Mincho_The_Mint_Choco_Slime
         }
         private void TryHealRandomHediffTendable()
         {
-            var enumerable = base.Pawn.health.hediffSet.hediffs;
-            foreach (Hediff hd in enumerable)
+            foreach (Hediff hd in base.Pawn.health.hediffSet.hediffs)
             {
                 // Scaria is skipped. Every other bad or tendable hediff is healed here, permanent
                 // ones included, so a permanent wound can lose up to twice healPoint in one burst.

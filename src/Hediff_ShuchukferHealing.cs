@@ -52,11 +52,7 @@ namespace Mincho_The_Mint_Choco_Slime
         {
             Hediff hediff;
             // Picks one match at random and cures it; when the pawn has no match, nothing happens.
-            if(!this.Pawn.health.hediffSet.hediffs.Where(hd => hd.def.defName.Equals("Mincho_Humanlike_Body_Hediff")).TryRandomElement(out hediff))
-            {
-
-            }
-            else
+            if(this.Pawn.health.hediffSet.hediffs.Where(hd => hd.def.defName.Equals("Mincho_Humanlike_Body_Hediff")).TryRandomElement(out hediff))
             {
                 HealthUtility.CureHediff(hediff);
             }

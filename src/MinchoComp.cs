@@ -28,7 +28,7 @@ namespace Mincho_The_Mint_Choco_Slime
             {
                 if (!Pawn.health.hediffSet.GetNotMissingParts().Any(x => x.def.defName == "Mincho_Head"))
                 {
-                    var part = (Pawn.health.hediffSet.GetMissingPartsCommonAncestors().Find(x => x.Part.def.defName == "Mincho_Head") as Hediff_MissingPart)?.Part;
+                    var part = Pawn.health.hediffSet.GetMissingPartsCommonAncestors().Find(x => x.Part.def.defName == "Mincho_Head")?.Part;
                     if (part == null) { return; }
                     Pawn.health.RestorePart(part);
                     Messages.Message("MessageBodyPartCuredByItem".Translate(part.LabelCap), Pawn, MessageTypeDefOf.PositiveEvent);
