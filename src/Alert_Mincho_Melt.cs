@@ -29,10 +29,10 @@ namespace Mincho_The_Mint_Choco_Slime
             get
             {
                 this.Mincho_MeltPawnsResult.Clear();
-                List<Pawn> p = PawnsFinder.AllMaps_SpawnedPawnsInFaction(Faction.OfPlayer);
-                for (int i = 0; i < p.Count; i++)
+                List<Pawn> pawns = PawnsFinder.AllMaps_SpawnedPawnsInFaction(Faction.OfPlayer);
+                for (int i = 0; i < pawns.Count; i++)
                 {
-                    Pawn pawn = p[i];
+                    Pawn pawn = pawns[i];
                     if (pawn.health != null && !pawn.RaceProps.Animal && pawn.health.hediffSet.GetFirstHediffOfDef(MinchoDefOf.Mincho_Melt, true) != null)
                     {
                         this.Mincho_MeltPawnsResult.Add(pawn);
@@ -43,14 +43,14 @@ namespace Mincho_The_Mint_Choco_Slime
         }
         public override TaggedString GetExplanation()
         {
-            StringBuilder p = new StringBuilder();
+            StringBuilder names = new StringBuilder();
             foreach (Pawn current in Mincho_MeltPawns)
             {
-                p.AppendLine("  - " + current.NameShortColored.Resolve());
+                names.AppendLine("  - " + current.NameShortColored.Resolve());
             }
             // The bulleted names, one per line, fill the first placeholder of the translated
             // description.
-            return string.Format("AlertMincho_MeltDesc".Translate(), p.ToString());
+            return string.Format("AlertMincho_MeltDesc".Translate(), names.ToString());
         }
         public override AlertReport GetReport()
         {
