@@ -55,12 +55,12 @@ namespace Mincho_The_Mint_Choco_Slime
             this.ticksToHeal--;
             if (this.ticksToHeal <= 0)
             {
-                this.TryHealRandomPermanentWound();
-                this.TryHealRandomHediffTendable();
+                this.HealPermanentWounds();
+                this.HealBadOrTendableHediffs();
                 this.ResetTicksToHeal();
             }
         }
-        private void TryHealRandomPermanentWound()
+        private void HealPermanentWounds()
         {
             // Walks every hediff rather than one chosen at random; each bad permanent one drops by
             // healPoint. For example, a scar at severity 3 falls to 2 with the default of 1.
@@ -72,7 +72,7 @@ namespace Mincho_The_Mint_Choco_Slime
                 }
             }
         }
-        private void TryHealRandomHediffTendable()
+        private void HealBadOrTendableHediffs()
         {
             foreach (Hediff hd in base.Pawn.health.hediffSet.hediffs)
             {

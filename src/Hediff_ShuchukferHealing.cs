@@ -44,11 +44,11 @@ namespace Mincho_The_Mint_Choco_Slime
             this.ticksToHeal--;
             if (this.ticksToHeal <= 0)
             {
-                this.TryHealRandomPermanentWound();
+                this.TryCureRandomBodyHediff();
                 this.ResetTicksToHeal();
             }
         }
-        private void TryHealRandomPermanentWound()
+        private void TryCureRandomBodyHediff()
         {
             Hediff hediff;
             // Picks one match at random and cures it; when the pawn has no match, nothing happens.
